@@ -42,6 +42,7 @@ public static class Game
         .Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(':')).ToDictionary(p => p[0], p => p[1]);
 
     static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+    static readonly List<GameObject> popups = new List<GameObject>();
 
     /// <summary>Starts the game server's stand-in unless GAME_SERVER names a server, and loads Splash.</summary>
     public static void Start()
@@ -84,6 +85,7 @@ public static class Game
                     return;
                 case "scene":
                     SceneManager.LoadSceneAsync(word[1]);
+                    Engine.Frame();
                     break;
                 case "":
                     return;
@@ -119,6 +121,8 @@ public static class Game
     static void Show(TextWriter output)
     {
         output.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+        popups.RemoveAll(p => !p);
+        output.WriteLine("shown: " + string.Join(", ", popups.Where(p => p.activeInHierarchy).Select(p => p.name)));
         foreach (var text in Object.FindObjectsOfType<Text>())
             output.WriteLine(Path(text.transform) + ": " + text.text.Replace("\n", " / "));
         foreach (var image in Object.FindObjectsOfType<Image>().Where(i => i.sprite != null))
@@ -264,7 +268,11 @@ public static class Game
         if (type == typeof(AudioClip)) return new AudioClip();
         bool active = type != typeof(GameObject) || shown.Contains(name) || shown.Contains(name.Split('[')[0]);
         var go = Make(name, parent, active);
-        if (type == typeof(GameObject)) return go;
+        if (type == typeof(GameObject))
+        {
+            popups.Add(go);
+            return go;
+        }
         if (typeof(Transform).IsAssignableFrom(type)) return go.transform;
         if (typeof(Selectable).IsAssignableFrom(type)) go.AddComponent<Image>();
         return go.AddComponent(type);

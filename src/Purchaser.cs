@@ -4,8 +4,8 @@ using System;
 using System.Collections;
 public class Purchaser : MonoBehaviour, IStoreListener
 {
-    private static IStoreController m_StoreController; 
-    private static IExtensionProvider m_StoreExtensionProvider;
+    private IStoreController m_StoreController; 
+    private IExtensionProvider m_StoreExtensionProvider;
 
     public CsGameManager cgm;
 	private string item_id;

@@ -5,9 +5,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -20,7 +18,6 @@ public class Play
     public Play(string player = "tester", string unityAds = null, string server = null)
     {
         Engine.Reset();
-        typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Environment.SetEnvironmentVariable("GAME_DATA", data);
         Environment.SetEnvironmentVariable("GAME_PLAYER_ID", player);
         Environment.SetEnvironmentVariable("GAME_UNITY_ADS", unityAds);
