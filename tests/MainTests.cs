@@ -112,18 +112,20 @@ public class MainTests
     public void Gem_shop_sells_buffs_pets_and_accessories_and_no_item_cancels()
     {
         var play = Play.Main(u => u.gem = 1000);
-        play.Do("click CsGameManager itme_buy 1", "click CsGameManager buy_itme");
-        Assert.Equal(995ul, Play.User.gem);
-        Assert.True(Play.User.ads_damage_time > 1790);
+        for (int item = 1; item <= 4; item++) play.Do("click CsGameManager itme_buy " + item, "click CsGameManager buy_itme");
+        Assert.Equal(975ul, Play.User.gem);
+        foreach (float time in new[] { Play.User.ads_damage_time, Play.User.ads_speed_time, Play.User.ads_gold_time, Play.User.ads_pat_time })
+            Assert.InRange(time, 1790f, 1800f);
         play.Do("click CsGameManager itme_buy 14", "click CsGameManager buy_itme");
-        Assert.Equal(695ul, Play.User.gem);
+        Assert.Equal(675ul, Play.User.gem);
         Assert.Equal(1, Play.User.pat_list[4].Level);
         Assert.True(Play.Shown("pat[4]"));
-        play.Do("click CsGameManager itme_buy 9", "click CsGameManager buy_itme");
-        Assert.Equal(685ul, Play.User.gem);
-        Assert.Equal("Lv 1", Play.Cgm.accessory_lv[0].text);
+        play.Do("click CsGameManager itme_buy 10", "click CsGameManager buy_itme");
+        Assert.Equal(665ul, Play.User.gem);
+        Assert.Equal("Lv 1", Play.Cgm.accessory_lv[1].text);
+        Assert.Equal(2.9f, Play.User.pat_list[0].CoolTime_max, 3);
         play.Do("click CsGameManager itme_buy 2", "click CsGameManager no_item");
-        Assert.Equal(685ul, Play.User.gem);
+        Assert.Equal(665ul, Play.User.gem);
         Assert.False(Play.Shown("item_notice"));
     }
 
@@ -367,6 +369,7 @@ public class MainTests
         play.Do("click CsGameManager audion_on_off");
         Assert.Equal(1, play.Saved().audio_setting);
         Assert.False(Manager.bg_source.isPlaying);
+        Assert.True(Manager.sf_source.mute);
         play.Do("click CsGameManager Menu_open");
         Assert.Equal("ID : tester", Play.Cgm.googld_text.text);
         play.Do("key escape");
