@@ -137,7 +137,7 @@ public static class Game
     {
         var manager = Add<CsManager>("CsManager");
         Fill(manager, 0);
-        manager.notice_img = null;
+        manager.notice_img = null; // downloaded at start-up
         Fill(Add<SplashManager>("SplashManager"), 0);
     }
 
@@ -151,8 +151,6 @@ public static class Game
         for (int i = 0; i < 20; i++)
             Enemy("enemy_" + i, cgm.enemy_form).type = i == 19 ? 1 : 0;
         cgm.gem_hud_form = Pool("gem_hud_form", 5);
-        cgm.pat1_hud_pool = Pool("pat1_hud_pool", 5).Cast<Transform>().Select(t => t.GetComponent<Text>()).ToList();
-        cgm.pat2_hud_pool = Pool("pat2_hud_pool", 5).Cast<Transform>().Select(t => t.GetComponent<Text>()).ToList();
         Pools(cgm);
         cgm.puh = Add<Purchaser>("Purchaser");
         cgm.puh.cgm = cgm;
@@ -185,8 +183,6 @@ public static class Game
         cdm.pat = Pets(null, cdm);
         cdm.die_enemy = Enemy("die_enemy", null);
         cdm.die_enemy.hpmax = 100;
-        cdm.pat1_hud_pool = Pool("pat1_hud_pool", 5).Cast<Transform>().Select(t => t.GetComponent<Text>()).ToList();
-        cdm.pat2_hud_pool = Pool("pat2_hud_pool", 5).Cast<Transform>().Select(t => t.GetComponent<Text>()).ToList();
         Pools(cdm);
         Touch();
         Fill(cdm, 4);
@@ -329,10 +325,13 @@ public static class Game
         return form;
     }
 
+    /// <summary>The pools that both managers have: forms, and the pets' lists of texts.</summary>
     static void Pools(MonoBehaviour manager)
     {
         foreach (string form in new[] { "hud_form", "gold_hud_form", "return_hud_form", "Effect_form" })
             manager.GetType().GetField(form).SetValue(manager, Pool(form, form == "gold_hud_form" || form == "return_hud_form" ? 5 : 30));
+        foreach (string pool in new[] { "pat1_hud_pool", "pat2_hud_pool" })
+            manager.GetType().GetField(pool).SetValue(manager, Pool(pool, 5).Cast<Transform>().Select(t => t.GetComponent<Text>()).ToList());
     }
 
     static void PetButtons(GameObject[] buttons)
