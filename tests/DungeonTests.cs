@@ -5,7 +5,7 @@ public class DungeonTests
     [Fact]
     public void Dungeon_run_earns_avatar_coins_saves_the_best_count_and_returns_to_Main()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager dungeon_chack", "click CsGameManager dungeon_admission", "wait 15");
         Assert.Equal("Dungeon", Play.Scene);
         int kills = Play.User.avatar_coin;
@@ -23,7 +23,7 @@ public class DungeonTests
     [Fact]
     public void Dungeon_run_ends_when_an_enemy_outlasts_30_seconds()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager dungeon_chack", "click CsGameManager dungeon_admission", "wait 0.1");
         Play.Cdm.die_enemy.hpmax = Play.Cdm.die_enemy.hp = 1000000;
         play.Do("wait 29");

@@ -11,7 +11,7 @@ public class MainTests
     [Fact]
     public void Auto_battle_clears_floor_1_and_a_restart_resumes_the_floor()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("wait 60");
         Assert.Equal("2층", Play.Cgm.stage_text.text);
         Assert.Equal(1ul, Play.User.gem);
@@ -31,7 +31,7 @@ public class MainTests
     [Fact]
     public void Boss_of_floor_100_pays_boss_gold_and_gives_the_first_free_pet()
     {
-        var play = Play.Main(u => { u.stage = 100; u.mon_count = 19; u.damage = 1000000; });
+        var play = Play.InMain(u => { u.stage = 100; u.mon_count = 19; u.damage = 1000000; });
         play.Do("wait 6");
         Assert.Equal(101, Play.User.stage);
         Assert.Equal(Manager.stage_list.stage[99].Boss_Gold, Play.User.gold);
@@ -42,7 +42,7 @@ public class MainTests
     [Fact]
     public void Tapping_attacks_faster()
     {
-        var play = Play.Main(u => u.damage = 1);
+        var play = Play.InMain(u => u.damage = 1);
         play.Do("wait 2.5");
         for (int i = 0; i < 40; i++) play.Do("tap", "wait 0.08");
         play.Do("wait 0.2");
@@ -52,7 +52,7 @@ public class MainTests
     [Fact]
     public void Enchant_spends_gold_raises_damage_and_switches_to_the_unlocked_weapon()
     {
-        var play = Play.Main(u => { u.gold = 100000; u.level = 50; });
+        var play = Play.InMain(u => { u.gold = 100000; u.level = 50; });
         var table = Manager.damage_list.damage;
         play.Do("click CsGameManager Player_enchant");
         Assert.Equal(51, Play.User.level);
@@ -69,7 +69,7 @@ public class MainTests
     [Fact]
     public void Enchant_stops_at_MAX_LEVEL()
     {
-        var play = Play.Main(u => { u.gold = ulong.MaxValue / 2; u.level = 1049; });
+        var play = Play.InMain(u => { u.gold = ulong.MaxValue / 2; u.level = 1049; });
         play.Do("click CsGameManager Player_enchant");
         Assert.Equal("MAX LEVEL", Play.Cgm.enchant_text.text);
         ulong gold = Play.User.gold;
@@ -81,7 +81,7 @@ public class MainTests
     [Fact]
     public void Weapon_list_locks_later_weapons_and_dresses_the_hero_with_an_unlocked_one()
     {
-        var play = Play.Main(u => { u.level = 100; u.weapon_level = 2; });
+        var play = Play.InMain(u => { u.level = 100; u.weapon_level = 2; });
         var cells = Object.FindObjectsOfType<CsView_Weapon>();
         Assert.Equal("weapon_image[2]", cells.Single(c => c.index == 2).weapon_image.sprite.name);
         var locked = cells.Single(c => c.index == 3);
@@ -95,7 +95,7 @@ public class MainTests
     [Fact]
     public void Armour_spends_return_points_until_its_cap()
     {
-        var play = Play.Main(u => { u.return_Point = 100; u.armor_list[3].Armor_level = 30; });
+        var play = Play.InMain(u => { u.return_Point = 100; u.armor_list[3].Armor_level = 30; });
         play.Do("click CsGameManager Touch_open 2", "click CsGameManager armor 1");
         Assert.Equal(90ul, Play.User.return_Point);
         Assert.Equal(5f, Play.User.sub_option[1]);
@@ -111,7 +111,7 @@ public class MainTests
     [Fact]
     public void Gem_shop_sells_buffs_pets_and_accessories_and_no_item_cancels()
     {
-        var play = Play.Main(u => u.gem = 1000);
+        var play = Play.InMain(u => u.gem = 1000);
         for (int item = 1; item <= 4; item++) play.Do("click CsGameManager itme_buy " + item, "click CsGameManager buy_itme");
         Assert.Equal(975ul, Play.User.gem);
         foreach (float time in new[] { Play.User.ads_damage_time, Play.User.ads_speed_time, Play.User.ads_gold_time, Play.User.ads_pat_time })
@@ -132,7 +132,7 @@ public class MainTests
     [Fact]
     public void Gem_shop_with_too_few_gems_opens_gem_notice_and_an_accessory_stops_at_20()
     {
-        var play = Play.Main(u => { u.gem = 9; u.opion_price = new ulong[10]; u.opion_price[1] = 20; });
+        var play = Play.InMain(u => { u.gem = 9; u.opion_price = new ulong[10]; u.opion_price[1] = 20; });
         play.Do("click CsGameManager itme_buy 2", "click CsGameManager buy_itme");
         Assert.True(Play.Shown("gem_notice"));
         Assert.Equal(9ul, Play.User.gem);
@@ -144,7 +144,7 @@ public class MainTests
     [Fact]
     public void Pet_skill_waits_for_its_cooldown_and_the_pet_buff_makes_pets_act()
     {
-        var play = Play.Main(u => u.pat_list[2].Level = 1);
+        var play = Play.InMain(u => u.pat_list[2].Level = 1);
         play.Do("click CsGameManager Pat_button 2");
         Assert.Equal(100ul, Play.User.gold);
         play.Do("click CsGameManager Pat_button 2");
@@ -154,14 +154,14 @@ public class MainTests
         play.Do("click CsGameManager Pat_button 2");
         Assert.Equal(gold + 100, Play.User.gold);
 
-        Play.Main(u => { u.pat_list[2].Level = 1; u.ads_pat_time = 60; }).Do("wait 0.1");
+        Play.InMain(u => { u.pat_list[2].Level = 1; u.ads_pat_time = 60; }).Do("wait 0.1");
         Assert.Equal(100ul, Play.User.gold);
     }
 
     [Fact]
     public void Return_from_floor_101_grants_its_points_and_keeps_what_the_rules_keep()
     {
-        var play = Play.Main(u =>
+        var play = Play.InMain(u =>
         {
             u.stage = 101; u.cur_point = 100; u.gold = 5000; u.level = 60; u.damage = 900;
             u.gem = 7; u.pat_list[0].Level = 1; u.avatar_coin = 3;
@@ -185,7 +185,7 @@ public class MainTests
     [Fact]
     public void Return_below_floor_101_is_refused_and_its_percent_steps_by_100_floors()
     {
-        var play = Play.Main(u => { u.stage = 100; u.cur_point = 100; });
+        var play = Play.InMain(u => { u.stage = 100; u.cur_point = 100; });
         play.Do("click CsGameManager return_open", "click CsGameManager _evolution");
         Assert.False(Play.Cgm.return_notcie_button.enabled);
         Assert.Equal(100, Play.User.stage);
@@ -199,7 +199,7 @@ public class MainTests
     [Fact]
     public void Avatar_is_bought_with_coins_and_worn()
     {
-        var play = Play.Main(u => u.avatar_coin = 15);
+        var play = Play.InMain(u => u.avatar_coin = 15);
         play.Do("click CsGameManager Touch_open 4", "click ScrollRect_avatar/contentRect/item_1 button");
         Assert.True(Play.Shown("avatar_notice"));
         play.Do("click CsGameManager avatar_buy_ok");
@@ -214,7 +214,7 @@ public class MainTests
     [Fact]
     public void Avatar_with_too_few_coins_opens_thread_notice()
     {
-        var play = Play.Main(u => u.avatar_coin = 9);
+        var play = Play.InMain(u => u.avatar_coin = 9);
         play.Do("click CsGameManager avatar_buy_pop 1", "click CsGameManager avatar_buy_ok");
         Assert.True(Play.Shown("thread_notice"));
         Assert.Equal(0, Play.User.avatar_level);
@@ -224,7 +224,7 @@ public class MainTests
     [Fact]
     public void Panels_switch_and_panel_1_shows_the_stats()
     {
-        var play = Play.Main(u => u.gold = 1234);
+        var play = Play.InMain(u => u.gold = 1234);
         play.Do("click CsGameManager Touch_open 1");
         Assert.True(Play.Shown("panel[1]"));
         Assert.False(Play.Shown("panel[0]"));
@@ -235,7 +235,7 @@ public class MainTests
     [Fact]
     public void Finished_ad_gives_gems_and_the_move_buff()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager OnBtnUnityAds");
         Assert.InRange(Play.User.gem, 5ul, 50ul);
         Assert.True(Play.User.ads_move_time > 1790);
@@ -246,10 +246,10 @@ public class MainTests
     [Fact]
     public void Skipped_ad_or_no_ad_anywhere_opens_its_notice()
     {
-        Play.Main(ads: "Skipped").Do("click CsGameManager OnBtnUnityAds");
+        Play.InMain(ads: "Skipped").Do("click CsGameManager OnBtnUnityAds");
         Assert.True(Play.Shown("ads_fail_notice"));
         Assert.Equal(0ul, Play.User.gem);
-        Play.Main(ads: "none").Do("click CsGameManager OnBtnUnityAds");
+        Play.InMain(ads: "none").Do("click CsGameManager OnBtnUnityAds");
         Assert.True(Play.Shown("ads_end_notice"));
         Assert.Equal(1f, Time.timeScale);
     }
@@ -257,7 +257,7 @@ public class MainTests
     [Fact]
     public void In_app_purchase_ends_unpaid_with_the_loading_closed()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager inapp_gem100");
         Assert.False(Play.Shown("loading"));
         Assert.Equal(0ul, Play.User.gem);
@@ -269,7 +269,7 @@ public class MainTests
     [Fact]
     public void Paid_purchase_grants_the_gems_or_avatar_5()
     {
-        Play.Main();
+        Play.InMain();
         Play.Cgm.puh.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("gem_1000", ProductType.Consumable))));
         Assert.Equal(2000ul, Play.User.gem);
         Play.Cgm.puh.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("avatar_5", ProductType.Consumable))));
@@ -280,7 +280,7 @@ public class MainTests
     [Fact]
     public void Leaderboards_show_damage_best_floor_and_kills()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         string shown = Printed.By(play, "wait 60", "click CsGameManager showLeaderboardUI");
         Assert.Contains("LEADERBOARD_1_ID: 10", shown);
         Assert.Contains("LEADERBOARD_2_ID: 2", shown);
@@ -290,7 +290,7 @@ public class MainTests
     [Fact]
     public void Cloud_load_brings_back_what_was_saved_after_a_restart()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager save_open", "click CsGameManager save_yes");
         Assert.Equal("데이터를 저장되었습니다.", Play.Cgm.saveload_text.text);
         Play.User.gold = 1000;
@@ -306,7 +306,7 @@ public class MainTests
     [Fact]
     public void Cloud_load_with_nothing_saved_or_no_sign_in_shows_the_error()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager load_yes");
         Assert.Equal("구글로그인 혹은 인터넷연결을 확인해주세요.", Play.Cgm.saveload_text.text);
         play.Do("click CsGameManager saveload_yes");
@@ -320,7 +320,7 @@ public class MainTests
     [Fact]
     public void Coupon_grants_once_then_answers_used_and_unknown_codes()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager coupon_open", "type cp_input WELCOME", "click CsGameManager coupon_use");
         Assert.Equal(5000ul, Play.User.gold);
         Assert.Equal(100ul, Play.User.gem);
@@ -339,7 +339,7 @@ public class MainTests
     [Fact]
     public void Dungeon_entry_opens_the_Dungeon_until_no_entries_are_left()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager dungeon_chack");
         Assert.Contains("[입장횟수 : 3]", Play.Cgm.dungeon_text.text);
         Assert.True(Play.Shown("dungeon_po"));
@@ -365,7 +365,7 @@ public class MainTests
     [Fact]
     public void Settings_popups_and_the_Escape_key()
     {
-        var play = Play.Main();
+        var play = Play.InMain();
         play.Do("click CsGameManager audion_on_off");
         Assert.Equal(1, play.Saved().audio_setting);
         Assert.False(Manager.bg_source.isPlaying);
@@ -386,7 +386,7 @@ public class MainTests
     [Fact]
     public void Damage_adds_armour_and_avatar_bonuses_criticals_and_the_damage_buff()
     {
-        var play = Play.Main(u => { u.damage = 100; u.avatar_level = 1; });
+        var play = Play.InMain(u => { u.damage = 100; u.avatar_level = 1; });
         play.Do("wait 2.1");
         Play.User.sub_option[1] = 50;
         Play.User.sub_option[2] = 100;
@@ -410,7 +410,7 @@ public class MainTests
     [Fact]
     public void Large_counts_are_shortened_with_letters()
     {
-        Play.Main();
+        Play.InMain();
         var cgm = Play.Cgm;
         Assert.Equal("999", cgm.unit_change(999));
         Assert.Equal("1.5A", cgm.unit_change(1500));

@@ -39,7 +39,7 @@ public class Play
     }
 
     /// <summary>Starts a new player, whose record the setup may change, and opens Main.</summary>
-    public static Play Main(Action<UserInfo> setup = null, string player = "tester", string ads = null)
+    public static Play InMain(Action<UserInfo> setup = null, string player = "tester", string ads = null)
     {
         var play = new Play(player, ads);
         play.Do("wait 2");
