@@ -105,12 +105,19 @@ public static class Game
 
     static bool Named(Component c, string name) { string p = Path(c.transform); return p == name || p.EndsWith("/" + name); }
 
+    /// <summary>Calls the method as the object's button would; a disabled button takes no click.</summary>
     static void Click(string name, string method, int? value, TextWriter output)
     {
         foreach (var script in Object.FindObjectsOfType<MonoBehaviour>().Where(b => Named(b, name)))
         {
             MethodInfo m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1));
             if (m == null) continue;
+            Button button = script.GetComponent<Button>();
+            if (button != null && !button.enabled)
+            {
+                output.WriteLine("the button is disabled");
+                return;
+            }
             try { m.Invoke(script, value == null ? null : new object[] { value.Value }); }
             catch (TargetInvocationException e) { output.WriteLine("Exception: " + e.InnerException); }
             return;
@@ -162,6 +169,7 @@ public static class Game
         var prefabs = Make("prefabs", null, false).transform;
         var avatar = Add<CsView_Avatar>("avatar_item", prefabs);
         avatar.cgm = cgm;
+        avatar.avatar_button = avatar.gameObject.AddComponent<Button>();
         Fill(avatar, 0);
         cgm.avatar_view = View<VerticalScrollView>("ScrollRect_avatar", made["panel[4]"].transform, avatar, new Vector2(600, 200));
         cgm.avatar_view.value = new string[cgm.avatar_image.Length];
@@ -170,6 +178,8 @@ public static class Game
         weapon.cgm = cgm;
         weapon.csw = weapon.gameObject.AddComponent<CsWeapon>();
         weapon.csw.cgm = cgm;
+        weapon.weapon_button_image = weapon.gameObject.AddComponent<Image>();
+        weapon.weapon_button = weapon.gameObject.AddComponent<Button>();
         Fill(weapon, 0);
         View<HorizontalScrollView>("ScrollRect_weapon", made["panel[0]"].transform, weapon, new Vector2(600, 100))
             .testList = new string[cgm.weapon_image.Length];

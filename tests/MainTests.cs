@@ -86,7 +86,7 @@ public class MainTests
         Assert.Equal("weapon_image[2]", cells.Single(c => c.index == 2).weapon_image.sprite.name);
         var locked = cells.Single(c => c.index == 3);
         Assert.Equal("lock_img", locked.weapon_image.sprite.name);
-        Assert.False(locked.weapon_button.enabled);
+        Assert.Contains("the button is disabled", play.Do("click ScrollRect_weapon/contentRect/item_3 Change"));
         play.Do("click ScrollRect_weapon/contentRect/item_2 Change");
         Assert.Contains("weapon sword 2", Play.Hero.look);
         Assert.Same(Manager.weapon_img[2], Play.Cgm.Touch_image.sprite);
