@@ -223,7 +223,6 @@ public static class Game
 
     static int Count(string field, int buffs)
     {
-        int weapons = Resources.Load<TextAsset>("weapon_list").text.Split("<weapon ").Length - 1;
         switch (field)
         {
             case "panel": return 6;
@@ -232,7 +231,7 @@ public static class Game
             case "Splash": return 3;
             case "tip_text": return 2;
             case "avatar_image": return 6;
-            case "weapon_image": case "weapon_img": return weapons;
+            case "weapon_image": case "weapon_img": return Resources.Load<TextAsset>("weapon_list").text.Split("<weapon ").Length - 1;
             case "Buff_Image": case "Buff_Text": return buffs;
         }
         return field.StartsWith("armor") ? 4 : field.StartsWith("accessory") ? 5 : 6;
