@@ -29,7 +29,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Boss_of_floor_100_pays_boss_gold_and_gives_the_first_free_pet()
+    public void Boss_of_floor_100_pays_boss_gold_and_gives_the_first_free_pet_and_floor_1300_goes_on()
     {
         var play = Play.InMain(u => { u.stage = 100; u.mon_count = 19; u.damage = 1000000; });
         play.Do("wait 6");
@@ -37,6 +37,11 @@ public class MainTests
         Assert.Equal(Manager.stage_list.stage[99].Boss_Gold, Play.User.gold);
         Assert.Equal(1, Play.User.pat_list[0].Level);
         Assert.True(Play.Shown("pat[0]"));
+
+        Play.InMain(u => { u.stage = 1300; u.mon_count = 19; u.damage = 1000000000000000; }).Do("wait 6");
+        Assert.Equal("1301층", Play.Cgm.stage_text.text);
+        Assert.Equal(Manager.stage_list.stage[1299].Boss_Gold, Play.User.gold);
+        Assert.Equal(13, Play.Cgm.return_percent());
     }
 
     [Fact]
