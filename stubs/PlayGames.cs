@@ -1,12 +1,14 @@
 /*
  * Stand-in for the Google Play Games plug-in's parts that src/ names but lacks, a sign-in and
  * cloud service that can't be had here. Sign-in gives the local player GAME_PLAYER_ID ("player1"
- * when unset) and is refused when that setting is "none"; leaderboards keep each best score in
- * memory; saved games are files in the data folder. Types that nothing calls are bare declarations.
+ * when unset) and is refused when that setting is "none"; leaderboards keep each player's best scores
+ * in Leaderboards.txt in the data folder, read at sign-in and written when a best is beaten; saved
+ * games are files in the data folder. Types that nothing calls are bare declarations.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
@@ -18,7 +20,6 @@ namespace GooglePlayGames
     {
         static PlayGamesPlatform instance;
         readonly LocalUser user = new LocalUser();
-        readonly SortedDictionary<string, long> best = new SortedDictionary<string, long>();
 
         public static PlayGamesPlatform Instance { get { return instance ??= new PlayGamesPlatform(); } }
         public static void InitializeInstance(PlayGamesClientConfiguration configuration) { instance = new PlayGamesPlatform(); }
@@ -33,26 +34,43 @@ namespace GooglePlayGames
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            if (user.authenticated && (!best.ContainsKey(board) || best[board] < score)) best[board] = score;
+            if (user.authenticated && (!user.best.ContainsKey(board) || user.best[board] < score))
+            {
+                user.best[board] = score;
+                user.Keep();
+            }
             callback?.Invoke(user.authenticated);
         }
 
         public void ShowLeaderboardUI()
         {
             Console.WriteLine("Leaderboards:");
-            foreach (var pair in best) Console.WriteLine("  " + pair.Key + ": " + pair.Value);
+            foreach (var pair in user.best) Console.WriteLine("  " + pair.Key + ": " + pair.Value);
         }
 
         class LocalUser : ILocalUser
         {
             string player = "";
+            internal readonly SortedDictionary<string, long> best = new SortedDictionary<string, long>();
+            static string Store { get { return Path.Combine(Application.persistentDataPath, "Leaderboards.txt"); } }
+            static string[] Lines { get { return File.Exists(Store) ? File.ReadAllLines(Store) : new string[0]; } }
+
             public string id { get { return player; } }
             public bool authenticated { get { return player != ""; } }
             public void Authenticate(Action<bool> callback)
             {
                 string setting = Environment.GetEnvironmentVariable("GAME_PLAYER_ID");
                 player = setting == "none" ? "" : string.IsNullOrEmpty(setting) ? "player1" : setting;
+                foreach (string[] word in Lines.Select(line => line.Split('\t')).Where(word => word[0] == player))
+                    best[word[1]] = long.Parse(word[2]);
                 callback(authenticated);
+            }
+
+            internal void Keep()
+            {
+                var lines = Lines.Where(line => line.Split('\t')[0] != player).Concat(best.Select(pair => player + "\t" + pair.Key + "\t" + pair.Value)).ToList();
+                Directory.CreateDirectory(Application.persistentDataPath);
+                File.WriteAllLines(Store, lines);
             }
         }
 

@@ -290,6 +290,8 @@ public class MainTests
         Assert.Contains("LEADERBOARD_1_ID: 10", shown);
         Assert.Contains("LEADERBOARD_2_ID: 2", shown);
         Assert.Contains("LEADERBOARD_3_ID: " + Play.User.total_monster, shown);
+        var again = new Play(data: play.data);
+        Assert.Contains("LEADERBOARD_2_ID: 2", Printed.By(again, "wait 2", "click CsGameManager showLeaderboardUI"));
     }
 
     [Fact]
@@ -335,6 +337,11 @@ public class MainTests
         Assert.Equal(5000ul, Play.User.gold);
         play.Do("click CsGameManager coupon_open", "type cp_input NOPE", "click CsGameManager coupon_use");
         Assert.Equal("없는 쿠폰입니다.", Play.Cgm.coupon_text_alarm.text);
+        play.Do("wait 5");
+        play = new Play(data: play.data);
+        play.Do("wait 2", "click CsGameManager coupon_open", "type cp_input WELCOME", "click CsGameManager coupon_use");
+        Assert.Equal("사용하신 쿠폰입니다.", Play.Cgm.coupon_text_alarm.text);
+        Assert.Equal(100ul, Play.User.gem);
         Manager.Google_login = false;
         play.Do("click CsGameManager coupon_open", "type cp_input GEM300", "click CsGameManager coupon_use");
         Assert.Equal("구글로그인 혹은 인터넷연결을 확인해주세요.", Play.Cgm.saveload_text.text);
@@ -353,6 +360,9 @@ public class MainTests
         for (int i = 0; i < 2; i++)
             new WWW("http://server/game_w/game_w_bp.php", Form("basement_prison_use")).Dispose();
         play.Do("scene Main", "click CsGameManager dungeon_chack");
+        Assert.Contains("[입장횟수 : 0]", Play.Cgm.dungeon_text.text);
+        play = new Play(data: play.data);
+        play.Do("wait 2", "click CsGameManager dungeon_chack");
         Assert.Contains("[입장횟수 : 0]", Play.Cgm.dungeon_text.text);
         Assert.True(Play.Shown("dungeon_im"));
         play.Do("click CsGameManager dungeon_admission", "wait 0.1");

@@ -2,11 +2,14 @@
  * Stand-in for the game's server, which can't be had here: an HTTP server on 127.0.0.1 at a free
  * port. It answers the scripts' posts by their "select" field: popup (the address of a blank notice
  * image that it serves), coupon_chk, basement_prison and basement_prison_use. The coupons and the
- * dungeon entries come from server.txt beside the program; what players use is kept in memory.
+ * dungeon entries come from server.txt beside the program; the coupons that each player used and the
+ * entries left are kept in server-state.txt in the data folder (GAME_DATA), read at start and written
+ * when a player uses one.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -22,6 +25,7 @@ public class GameServer
     readonly Dictionary<string, int> entries = new Dictionary<string, int>();
     readonly int allowance;
     readonly string folder = Path.Combine(AppContext.BaseDirectory, "server");
+    readonly string state = Path.Combine(UnityEngine.Application.persistentDataPath, "server-state.txt");
 
     public GameServer()
     {
@@ -30,6 +34,12 @@ public class GameServer
             string[] word = line.Split(' ');
             if (word[0] == "entries") allowance = int.Parse(word[1]);
             if (word[0] == "coupon") coupons[word[1]] = new[] { ulong.Parse(word[2]), ulong.Parse(word[3]) };
+        }
+        foreach (string line in File.Exists(state) ? File.ReadAllLines(state) : new string[0])
+        {
+            string[] word = line.Split('\t');
+            if (word[0] == "used") used.Add(word[1] + "\t" + word[2]);
+            if (word[0] == "entries") entries[word[1]] = int.Parse(word[2]);
         }
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -69,7 +79,7 @@ public class GameServer
             case "coupon_chk":
                 string code = form["coupon"] ?? "";
                 if (!coupons.ContainsKey(code)) answer = "no coupon";
-                else if (!used.Add(id + "\n" + code)) answer = "use coupon";
+                else if (!used.Add(id + "\t" + code)) answer = "use coupon";
                 else answer = "{\"reward\":[" + coupons[code][0] + "," + coupons[code][1] + "]}";
                 break;
             case "basement_prison":
@@ -83,6 +93,14 @@ public class GameServer
                 answer = "";
                 break;
         }
+        if (form["select"] == "coupon_chk" || form["select"] == "basement_prison_use") Keep();
         return Encoding.UTF8.GetBytes(answer);
+    }
+
+    void Keep()
+    {
+        var lines = used.Select(pair => "used\t" + pair).Concat(entries.Select(pair => "entries\t" + pair.Key + "\t" + pair.Value));
+        Directory.CreateDirectory(Path.GetDirectoryName(state));
+        File.WriteAllLines(state, lines);
     }
 }
