@@ -31,15 +31,27 @@ public static class Game
     static readonly string[] shown = { "open_notice", "player_object", "road", "background", "pat_button", "panel[0]", "Splash[0]" };
 
     // Which popup or panel holds a field's objects, so that they show with it.
-    static readonly Dictionary<string, string> holder = @"saveload_text:saveload_alarm item_name_text:item_notice
+    static readonly Dictionary<string, string> holder = Pairs(@"saveload_text:saveload_alarm item_name_text:item_notice
         dungeon_text:dungeon_notice dungeon_po:dungeon_notice dungeon_im:dungeon_notice return_notice_text:return_notice
         return_notcie_button:return_notice avatar_title:avatar_notice get_Ads_Text:get_Ads_notice googld_text:Menu
         notice_img:open_notice coupon_text:coupon_notice cp_input:coupon_notice coupon_text_alarm:coupon_alarm
         enchant_text:panel[0] enchant_button:panel[0] enchant_image:panel[0] Info_text:panel[1] armor_Text:panel[2]
         armor_Lv_Text:panel[2] armor_point_Text:panel[2] armor_button:panel[2] armor_img:panel[2] Pat_Level_Text:panel[3]
         Pat_skill_Text:panel[3] Pat_price_Text:panel[3] Pat_advice_Text:panel[3] Pat_panel_btn:panel[3]
-        accessory_lv:panel[5] accessory_content:panel[5] accessory_gem:panel[5] accessory_button:panel[5]"
-        .Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(':')).ToDictionary(p => p[0], p => p[1]);
+        accessory_lv:panel[5] accessory_content:panel[5] accessory_gem:panel[5] accessory_button:panel[5] tread_text:tread_button");
+
+    // The button that the scene wires to a method: a field's button (of an array, the click's value
+    // picks it; itme_buy's are picked in Wired), or one made in a popup and named after the method.
+    static readonly Dictionary<string, string> wired = Pairs(@"Player_enchant:enchant_button armor:armor_button[]
+        Pat_button:pat_button[] _evolution:return_notcie_button itme_buy:Pat_panel_btn[] GameStart:Splash[1]
+        buy_itme:item_notice no_item:item_notice avatar_buy_ok:avatar_notice avatar_buy_no:avatar_notice
+        coupon_use:coupon_notice dungeon_admission:dungeon_notice save_yes:save_notice load_yes:load_notice
+        saveload_yes:saveload_alarm ApplicationQuit_exit:exit_notice exit_close:exit_notice exit_yes:exit_notice exit_no:exit_notice");
+
+    static Dictionary<string, string> Pairs(string text)
+    {
+        return text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(':')).ToDictionary(p => p[0], p => p[1]);
+    }
 
     static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
     static readonly List<GameObject> popups = new List<GameObject>();
@@ -80,6 +92,10 @@ public static class Game
                 case "type":
                     Object.FindObjectsOfType<InputField>().First(f => Named(f, word[1])).text = string.Join(" ", word.Skip(2));
                     break;
+                case "drag":
+                    var view = Object.FindObjectsOfType<MonoBehaviour>().First(b => Named(b, word[1]) && b.GetType().GetField("contentRect") != null);
+                    ((RectTransform)view.GetType().GetField("contentRect").GetValue(view)).localPosition += new Vector3(float.Parse(word[2]), float.Parse(word[3]), 0);
+                    break;
                 case "show":
                     Show(output);
                     return;
@@ -105,14 +121,23 @@ public static class Game
 
     static bool Named(Component c, string name) { string p = Path(c.transform); return p == name || p.EndsWith("/" + name); }
 
-    /// <summary>Calls the method as the object's button would; a disabled button takes no click.</summary>
+    /// <summary>
+    /// Calls the method as its button would: the button wired to it, else one on the object; a
+    /// disabled or hidden button takes no click.
+    /// </summary>
     static void Click(string name, string method, int? value, TextWriter output)
     {
         foreach (var script in Object.FindObjectsOfType<MonoBehaviour>().Where(b => Named(b, name)))
         {
             MethodInfo m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1));
             if (m == null) continue;
-            Button button = script.GetComponent<Button>();
+            GameObject wire = Wired(method, value);
+            Button button = (wire ? wire : script.gameObject).GetComponent<Button>();
+            if (wire && !wire.activeInHierarchy)
+            {
+                output.WriteLine("the button is hidden");
+                return;
+            }
             if (button != null && !button.enabled)
             {
                 output.WriteLine("the button is disabled");
@@ -125,6 +150,20 @@ public static class Game
         throw new InvalidOperationException();
     }
 
+    static GameObject Wired(string method, int? value)
+    {
+        if (!wired.TryGetValue(method, out string name)) return null;
+        if (method == "itme_buy") // the pets' buttons for 5-8, 14 and 15, the accessories' for 9-13
+        {
+            int pet = Array.IndexOf(new[] { 5, 6, 7, 8, 14, 15 }, value ?? 0);
+            name = pet >= 0 ? name : value >= 9 && value <= 13 ? "accessory_button[]" : "";
+            value = pet >= 0 ? pet : value - 9;
+        }
+        name = name.Replace("[]", "[" + value + "]");
+        if (made.TryGetValue(name, out var field) && field && field.GetComponent<Button>() == null) name = method;
+        return made.TryGetValue(name, out var go) && go ? go : null;
+    }
+
     static void Show(TextWriter output)
     {
         output.WriteLine("scene: " + SceneManager.GetActiveScene().name);
@@ -135,7 +174,7 @@ public static class Game
         foreach (var image in Object.FindObjectsOfType<Image>().Where(i => i.sprite != null))
             output.WriteLine(Path(image.transform) + ": [image " + (image.sprite.name ?? image.sprite.rect.width + "x" + image.sprite.rect.height) + "]");
         foreach (var c in Object.FindObjectsOfType<DevCharacter>())
-            output.WriteLine(Path(c.transform) + ": " + c.look + "; animation " + c.animation);
+            output.WriteLine(Path(c.transform) + ": " + c.look + "; animation " + (c.GetComponent<Animator>()?.state ?? c.animation));
     }
 
     // Builders: each makes one scene's objects.
@@ -146,6 +185,7 @@ public static class Game
         Fill(manager, 0);
         manager.notice_img = null; // downloaded at start-up
         Fill(Add<SplashManager>("SplashManager"), 0);
+        Buttons();
     }
 
     static void MainScene()
@@ -164,7 +204,8 @@ public static class Game
         Touch();
         Fill(cgm, 5);
         cgm.cp_input.textComponent = cgm.coupon_text;
-        PetButtons(cgm.pat_button);
+        cgm.pat_buttonobject = PetButtons(cgm.pat_button, cgm.pat_buttonobject);
+        Buttons();
 
         var prefabs = Make("prefabs", null, false).transform;
         var avatar = Add<CsView_Avatar>("avatar_item", prefabs);
@@ -196,7 +237,8 @@ public static class Game
         Pools(cdm);
         Touch();
         Fill(cdm, 4);
-        PetButtons(cdm.pat_button);
+        cdm.pat_buttonobject = PetButtons(cdm.pat_button, cdm.pat_buttonobject);
+        Buttons();
     }
 
     static void AvatarTestScene()
@@ -343,15 +385,24 @@ public static class Game
             manager.GetType().GetField(pool).SetValue(manager, Pool(pool, 5).Cast<Transform>().Select(t => t.GetComponent<Text>()).ToList());
     }
 
-    static void PetButtons(GameObject[] buttons)
+    /// <summary>The pets' buttons, in place of the ones that Fill made for pat_buttonobject.</summary>
+    static Button[] PetButtons(GameObject[] buttons, Button[] filled)
     {
-        foreach (var button in buttons)
+        foreach (var button in filled) Object.Destroy(button.gameObject);
+        return buttons.Select(button =>
         {
             button.AddComponent<Image>();
-            button.AddComponent<Button>();
             Make("Lock", button.transform);
             Make("Image", button.transform);
-        }
+            return button.AddComponent<Button>();
+        }).ToArray();
+    }
+
+    /// <summary>Makes the buttons that the scene's popups hold, each named after its method.</summary>
+    static void Buttons()
+    {
+        foreach (var pair in wired.Where(p => made.TryGetValue(p.Value, out var popup) && popup && popups.Contains(popup)))
+            Make(pair.Key, made[pair.Value].transform).AddComponent<Button>();
     }
 
     static void Touch()

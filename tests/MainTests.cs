@@ -84,7 +84,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Weapon_list_locks_later_weapons_and_dresses_the_hero_with_an_unlocked_one()
+    public void Weapon_list_locks_later_weapons_scrolls_and_dresses_the_hero_with_an_unlocked_one()
     {
         var play = Play.InMain(u => { u.level = 100; u.weapon_level = 2; });
         var cells = Object.FindObjectsOfType<CsView_Weapon>();
@@ -95,6 +95,9 @@ public class MainTests
         play.Do("click ScrollRect_weapon/contentRect/item_2 Change");
         Assert.Contains("weapon sword 2", Play.Hero.look);
         Assert.Same(Manager.weapon_img[2], Play.Cgm.Touch_image.sprite);
+        Play.User.weapon_level = 21;
+        play.Do("drag ScrollRect_weapon -1500 0", "wait 0.5", "click ScrollRect_weapon/contentRect/item_17 Change");
+        Assert.Contains("weapon bow 3", Play.Hero.look);
     }
 
     [Fact]
@@ -114,6 +117,22 @@ public class MainTests
     }
 
     [Fact]
+    public void Clicks_on_a_disabled_or_hidden_button_change_nothing()
+    {
+        var play = Play.InMain(u => { u.return_Point = 1000; u.armor_list[0].Armor_level = 30; u.gem = 5000; u.pat_list[0].Level = 30; });
+        string printed = play.Do("click CsGameManager Touch_open 2", "click CsGameManager armor 0", "click CsGameManager Touch_open 3",
+            "click CsGameManager itme_buy 5", "click CsGameManager buy_itme", "click CsGameManager armor 1");
+        Assert.Equal(new[] { "disabled", "disabled", "hidden", "hidden" }, printed.Split('\n').Where(l => l.StartsWith("the button is")).Select(l => l.Split(' ')[3].Trim()));
+        Assert.DoesNotContain("Exception", printed);
+        Assert.Equal(1000ul, Play.User.return_Point);
+        Assert.Equal(5000ul, Play.User.gem);
+        Assert.Equal(30, Play.User.pat_list[0].Level);
+
+        Assert.Contains("the button is hidden", new Play("none").Do("wait 3", "click SplashManager GameStart", "wait 0.1"));
+        Assert.Equal("Splash", Play.Scene);
+    }
+
+    [Fact]
     public void Gem_shop_sells_buffs_pets_and_accessories_and_no_item_cancels()
     {
         var play = Play.InMain(u => u.gem = 1000);
@@ -121,11 +140,11 @@ public class MainTests
         Assert.Equal(975ul, Play.User.gem);
         foreach (float time in new[] { Play.User.ads_damage_time, Play.User.ads_speed_time, Play.User.ads_gold_time, Play.User.ads_pat_time })
             Assert.InRange(time, 1790f, 1800f);
-        play.Do("click CsGameManager itme_buy 14", "click CsGameManager buy_itme");
+        play.Do("click CsGameManager Touch_open 3", "click CsGameManager itme_buy 14", "click CsGameManager buy_itme");
         Assert.Equal(675ul, Play.User.gem);
         Assert.Equal(1, Play.User.pat_list[4].Level);
         Assert.True(Play.Shown("pat[4]"));
-        play.Do("click CsGameManager itme_buy 10", "click CsGameManager buy_itme");
+        play.Do("click CsGameManager Touch_open 5", "click CsGameManager itme_buy 10", "click CsGameManager buy_itme");
         Assert.Equal(665ul, Play.User.gem);
         Assert.Equal("Lv 1", Play.Cgm.accessory_lv[1].text);
         Assert.Equal(2.9f, Play.User.pat_list[0].CoolTime_max, 3);
@@ -314,12 +333,12 @@ public class MainTests
     public void Cloud_load_with_nothing_saved_or_no_sign_in_shows_the_error()
     {
         var play = Play.InMain();
-        play.Do("click CsGameManager load_yes");
+        play.Do("click CsGameManager load_open", "click CsGameManager load_yes");
         Assert.Equal("구글로그인 혹은 인터넷연결을 확인해주세요.", Play.Cgm.saveload_text.text);
         play.Do("click CsGameManager saveload_yes");
         Assert.Equal("Main", Play.Scene);
         Manager.Google_login = false;
-        play.Do("click CsGameManager save_yes");
+        play.Do("click CsGameManager save_open", "click CsGameManager save_yes");
         Assert.True(Play.Shown("saveload_alarm"));
         Assert.False(System.IO.File.Exists(System.IO.Path.Combine(play.data, "SavedGames", "tester", "userInfo")));
     }

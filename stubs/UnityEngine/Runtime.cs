@@ -257,6 +257,8 @@ namespace UnityEngine
         void Play(State s) { current = s; time = 0; version++; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(current?.name); }
+        /// <summary>The state playing, which the start shows.</summary>
+        public string state { get { return current?.name; } }
 
         internal void Step(float deltaTime)
         {
