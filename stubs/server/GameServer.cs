@@ -81,6 +81,7 @@ public class GameServer
                 if (!coupons.ContainsKey(code)) answer = "no coupon";
                 else if (!used.Add(id + "\t" + code)) answer = "use coupon";
                 else answer = "{\"reward\":[" + coupons[code][0] + "," + coupons[code][1] + "]}";
+                Keep();
                 break;
             case "basement_prison":
                 answer = left.ToString();
@@ -88,12 +89,12 @@ public class GameServer
             case "basement_prison_use":
                 answer = left > 0 ? "go" : "no";
                 entries[id] = Math.Max(0, left - 1);
+                Keep();
                 break;
             default:
                 answer = "";
                 break;
         }
-        if (form["select"] == "coupon_chk" || form["select"] == "basement_prison_use") Keep();
         return Encoding.UTF8.GetBytes(answer);
     }
 
