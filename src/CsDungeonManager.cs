@@ -375,7 +375,7 @@ public class CsDungeonManager : MonoBehaviour
             int chance = UnityEngine.Random.Range(1, 101); 
             int damageType = 0;           
 
-            if (Critical_Per <= chance)
+            if (Critical_Per < chance)
             {
                 if (CsManager.GetInstance().user.ads_damage_time > 0)
                 {
@@ -573,6 +573,11 @@ public class CsDungeonManager : MonoBehaviour
 
                     damage = (long)p1;
                     playing_enemy.hp -= damage;
+                    if (playing_enemy.hp <= 0)
+                    {
+                        meeting = false;
+                        playing_enemy.hp = 0;
+                    }
                     enemy_hp();
                     StartCoroutine("pat1_hud_start",damage);
                 }               

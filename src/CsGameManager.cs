@@ -636,7 +636,7 @@ public class CsGameManager : MonoBehaviour {
             int ran = UnityEngine.Random.Range(1, 101);
 
             int c = 0;
-            if (pd_per <= ran)
+            if (pd_per < ran)
             {
                 //일반
                 if (CsManager.GetInstance().user.ads_damage_time > 0.0f)
@@ -1376,6 +1376,11 @@ public class CsGameManager : MonoBehaviour {
 
 
                     playing_enemy.hp -= damage;
+                    if (playing_enemy.hp <= 0)
+                    {
+                        meeting = false;
+                        playing_enemy.hp = 0;
+                    }
                     enemy_hp();
                     StartCoroutine("pat1_hud_start", damage);
                     //고양이
@@ -2657,15 +2662,10 @@ public class CsGameManager : MonoBehaviour {
         }
         else
         {
-
-            if (weapon_index != change_index)
-            {
-                
-                CsManager.GetInstance().user.weapon_part = change_part;
-                CsManager.GetInstance().user.weapon_index = change_index;
-                CsManager.GetInstance().user.now_weapon_level = player_weapon;
-                weaponChange();
-            }
+            CsManager.GetInstance().user.weapon_part = change_part;
+            CsManager.GetInstance().user.weapon_index = change_index;
+            CsManager.GetInstance().user.now_weapon_level = player_weapon;
+            weaponChange();
         }
     }
 

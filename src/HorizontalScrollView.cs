@@ -94,7 +94,7 @@ public class HorizontalScrollView : MonoBehaviour {
             Debug.Log("Error : 아이템에 RectTransform 없음!");
             return;
         }
-        showCount = Mathf.RoundToInt(mRect.rect.width / rect.rect.width) + 4;
+        showCount = Mathf.Min(list.Count, Mathf.RoundToInt(mRect.rect.width / rect.rect.width) + 4);
 
         contentRect.sizeDelta = new Vector2(rect.rect.width * list.Count, rect.rect.height);
         mScrollRect.horizontalNormalizedPosition = 0.0f;

@@ -142,7 +142,7 @@ public class VerticalScrollView : MonoBehaviour {
         }
 
     //화면에 보여지는 오브젝트 갯수를 설정
-        showCount = Mathf.RoundToInt(mRect.rect.height / itemRect.rect.height) + 4;
+        showCount = Mathf.Min(list.Count, Mathf.RoundToInt(mRect.rect.height / itemRect.rect.height) + 4);
         contentRect.sizeDelta = new Vector2(itemRect.rect.width, itemRect.rect.height * list.Count);
         mScrollRect.verticalNormalizedPosition = 1;
 

@@ -171,5 +171,4 @@ namespace Com.Google.Android.Gms.Common.Api
 namespace Com.Google.Android.Gms.Games.Stats
 {
     public class PlayerStats { }
-    public class Stats_LoadPlayerStatsResultObject { }
 }

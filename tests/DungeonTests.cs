@@ -23,9 +23,13 @@ public class DungeonTests
     [Fact]
     public void Dungeon_run_ends_when_an_enemy_outlasts_30_seconds()
     {
-        var play = Play.InMain();
+        var play = Play.InMain(u => u.pat_list[0].Level = 1);
         play.Do("click CsGameManager dungeon_chack", "click CsGameManager dungeon_admission", "wait 0.1");
         Play.Cdm.die_enemy.hpmax = Play.Cdm.die_enemy.hp = 1000000;
+        play.Do("wait 3");
+        Play.Cdm.playing_enemy.hp = 1;
+        play.Do("click CsDungeonManager Pat_button 0");
+        Assert.Equal("0", Play.Cdm.enemy_text.text);
         play.Do("wait 29");
         Assert.False(Play.Shown("notice"));
         play.Do("wait 4");

@@ -69,6 +69,9 @@ public class MainTests
         Play.User.gold = 0;
         play.Do("wait 0.02");
         Assert.False(Play.Cgm.enchant_button.enabled);
+
+        Play.InMain(u => { u.gold = 100000000; u.level = 310; u.weapon_level = 6; }).Do("click CsGameManager Player_enchant");
+        Assert.Contains("weapon axe 0", Play.Hero.look);
     }
 
     [Fact]
@@ -180,6 +183,12 @@ public class MainTests
 
         Play.InMain(u => { u.pat_list[2].Level = 1; u.ads_pat_time = 60; }).Do("wait 0.1");
         Assert.Equal(100ul, Play.User.gold);
+
+        var cat = Play.InMain(u => { u.pat_list[0].Level = 1; u.damage = 4; });
+        cat.Do("wait 3");
+        Play.Cgm.playing_enemy.hp = 1;
+        cat.Do("click CsGameManager Pat_button 0");
+        Assert.Equal("0", Play.Cgm.enemy_text.text);
     }
 
     [Fact]
@@ -224,7 +233,10 @@ public class MainTests
     public void Avatar_is_bought_with_coins_and_worn()
     {
         var play = Play.InMain(u => u.avatar_coin = 15);
-        play.Do("click CsGameManager Touch_open 4", "click ScrollRect_avatar/contentRect/item_1 button");
+        ((RectTransform)Play.Cgm.avatar_view.transform).sizeDelta = new Vector2(600, 1000);
+        play.Do("click CsGameManager Touch_open 4");
+        Assert.Equal(Play.Cgm.avatar_image.Length, Object.FindObjectsOfType<CsView_Avatar>().Length);
+        play.Do("click ScrollRect_avatar/contentRect/item_1 button");
         Assert.True(Play.Shown("avatar_notice"));
         play.Do("click CsGameManager avatar_buy_ok");
         Assert.Equal(1, play.Saved().avatar_level);
@@ -425,8 +437,8 @@ public class MainTests
         Play.User.sub_option[1] = 50;
         Play.User.sub_option[2] = 100;
         Assert.Equal(160, Hit());
-        Play.User.sub_option[3] = 101;
-        Assert.Equal(320, Hit());
+        Play.User.sub_option[3] = 100;
+        Assert.All(Enumerable.Range(0, 500), i => Assert.Equal(320, Hit()));
         Play.User.ads_damage_time = 60;
         Assert.Equal(1600, Hit());
         Play.User.sub_option[3] = 0;

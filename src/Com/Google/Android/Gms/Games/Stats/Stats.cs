@@ -9,7 +9,7 @@ namespace Com.Google.Android.Gms.Games.Stats
 {
     public interface Stats
     {
-        PendingResult<Stats_LoadPlayerStatsResultObject>
+        PendingResult<Stats_LoadPlayerStatsResult>
             loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
     }
 
