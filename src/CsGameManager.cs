@@ -3071,6 +3071,8 @@ public class CsGameManager : MonoBehaviour {
         
     }
 
+    Action<AdFinishedEventArgs> vungleFinished;
+
     void initializeEventHandlers()
     {
         Vungle.onAdStartedEvent += () =>
@@ -3078,7 +3080,7 @@ public class CsGameManager : MonoBehaviour {
             
         };
 
-        Vungle.onAdFinishedEvent += (args) =>
+        Vungle.onAdFinishedEvent += vungleFinished = (args) =>
         {
             if (args.IsCompletedView)
             {
@@ -3098,6 +3100,11 @@ public class CsGameManager : MonoBehaviour {
         Vungle.onLogEvent += (log) => {
             
         };
+    }
+
+    void OnDestroy()
+    {
+        Vungle.onAdFinishedEvent -= vungleFinished;
     }
 
     //유니티 인앱 구매 함수

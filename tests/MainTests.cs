@@ -277,6 +277,12 @@ public class MainTests
         Assert.True(Play.User.ads_move_time > 1790);
         Assert.True(Play.Shown("get_Ads_notice"));
         Assert.Equal(1f, Time.timeScale);
+        Play.User.gem = 0;
+        System.Environment.SetEnvironmentVariable("GAME_UNITY_ADS", "none");
+        System.Environment.SetEnvironmentVariable("GAME_VUNGLE", "available");
+        play.Do("click CsGameManager dungeon_chack", "click CsGameManager dungeon_admission", "wait 2");
+        play.Do("click CsDungeonManager Exit_notice", "click CsDungeonManager exit_yes", "wait 3", "click CsGameManager OnBtnUnityAds");
+        Assert.StartsWith("보석 " + Play.User.gem + "개", Play.Cgm.get_Ads_Text.text);
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Unity engine (UnityEngine), which does not run here: the object model
  * (GameObject, Component, Transform, MonoBehaviour) and the frame loop that calls the scripts'
- * Awake, OnEnable, Start, FixedUpdate and Update by name, runs their coroutines, tweens and
+ * Awake, OnEnable, Start, FixedUpdate, Update and OnDestroy by name, runs their coroutines, tweens and
  * animators, and loads scenes with builders that the start (host/) registers.
  */
 using System;
@@ -314,6 +314,7 @@ namespace UnityEngine
         {
             if (go.destroyed) return;
             go.destroyed = true;
+            foreach (var c in go.components.OfType<MonoBehaviour>()) if (c.awoken) Call(c, "OnDestroy");
             foreach (var c in go.components) c.destroyed = true;
             foreach (Transform child in go.transform) Destroy(child.gameObject);
             go.transform.SetParent(null, false);
