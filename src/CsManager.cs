@@ -296,7 +296,7 @@ public class CsManager : MonoBehaviour
     // Leaderboards
     public void total_damage_leaderboard_1(long score)
     {
-        Social.ReportScore(score, ralrono3.leaderboard_1, (bool success) => { });
+        Social.ReportScore(score, GPGSIds.leaderboard_1, (bool success) => { });
     }
 
     public void high()
@@ -305,12 +305,12 @@ public class CsManager : MonoBehaviour
         {
             user.high_level = user.stage;
         }
-        Social.ReportScore(user.high_level, ralrono3.leaderboard_2, (bool success) => { });
+        Social.ReportScore(user.high_level, GPGSIds.leaderboard_2, (bool success) => { });
     }
 
     public void total_monstar_leaderboard_3()
     {
-        Social.ReportScore(user.total_monster, ralrono3.leaderboard_3, (bool success) => { });
+        Social.ReportScore(user.total_monster, GPGSIds.leaderboard_3, (bool success) => { });
     }
 
     public void dungeon_count(int count)
@@ -319,7 +319,7 @@ public class CsManager : MonoBehaviour
         {
             user.dungeon_monster = count;
         }
-        Social.ReportScore(user.dungeon_monster, ralrono3.leaderboard_4, (bool success) => { });
+        Social.ReportScore(user.dungeon_monster, GPGSIds.leaderboard_4, (bool success) => { });
     }
 
     public void showLeaderboardUI()

@@ -1,5 +1,5 @@
 /*
- * ralrono3 holds the game-services IDs of five achievements and four leaderboards as string
+ * GPGSIds holds the game-services IDs of five achievements and four leaderboards as string
  * constants, so callers pass a named constant rather than a literal.
  */
 using GooglePlayGames;
@@ -9,7 +9,7 @@ using UnityEngine;
 using Com.Google.Android.Gms.Common.Api;
 using Com.Google.Android.Gms.Games.Stats;
 
-public static class ralrono3
+public static class GPGSIds
 {
     public const string achievement__1 = "ACHIEVEMENT_1_ID";
     public const string achievement__2 = "ACHIEVEMENT_2_ID";
