@@ -569,9 +569,7 @@ public class CsDungeonManager : MonoBehaviour
                         damage = damage + (long)Critical_damage;
                     }
 
-                    double p1 = (double)damage * (double)damage1;
-
-                    damage = (long)p1;
+                    damage = (long)(damage * damage1);
                     playing_enemy.hp -= damage;
                     if (playing_enemy.hp <= 0)
                     {

@@ -1219,28 +1219,23 @@ public class CsGameManager : MonoBehaviour {
     {
         if (unit >= 1000000000000000)
         {
-            string s = string.Format("{0:#.#}E", unit / 1000000000000000f);
-            return s;
+            return string.Format("{0:#.#}E", unit / 1000000000000000f);
         }
         else if (unit >= 1000000000000)
         {
-            string s = string.Format("{0:#.#}D", unit / 1000000000000f);
-            return s;
+            return string.Format("{0:#.#}D", unit / 1000000000000f);
         }
         else if (unit >= 1000000000)
         {
-            string s = string.Format("{0:#.#}C", unit / 1000000000f);
-            return s;
+            return string.Format("{0:#.#}C", unit / 1000000000f);
         }
         else if (unit >= 1000000)
         {
-            string s = string.Format("{0:#.#}B", unit / 1000000f);
-            return s;
+            return string.Format("{0:#.#}B", unit / 1000000f);
         }
         else if (unit >= 1000)
         {
-            string s = string.Format("{0:#.#}A", unit / 1000f);
-            return s;
+            return string.Format("{0:#.#}A", unit / 1000f);
         }
         else
         {
@@ -1252,28 +1247,23 @@ public class CsGameManager : MonoBehaviour {
     {
         if (unit >= 1000000000000000)
         {
-            string s = string.Format("{0:#.#}E", unit / 1000000000000000f);
-            return s;
+            return string.Format("{0:#.#}E", unit / 1000000000000000f);
         }
         else if (unit >= 1000000000000)
         {
-            string s = string.Format("{0:#.#}D", unit / 1000000000000f);
-            return s;
+            return string.Format("{0:#.#}D", unit / 1000000000000f);
         }
         else if (unit >= 1000000000)
         {
-            string s = string.Format("{0:#.#}C", unit / 1000000000f);
-            return s;
+            return string.Format("{0:#.#}C", unit / 1000000000f);
         }
         else if (unit >= 1000000)
         {
-            string s = string.Format("{0:#.#}B", unit / 1000000f);
-            return s;
+            return string.Format("{0:#.#}B", unit / 1000000f);
         }
         else if (unit >= 1000)
         {
-            string s = string.Format("{0:#.#}A", unit / 1000f);
-            return s;
+            return string.Format("{0:#.#}A", unit / 1000f);
         }
         else
         {
@@ -1283,61 +1273,59 @@ public class CsGameManager : MonoBehaviour {
 
     public double return_percent()
     {
-        double rp = 0;
-
         if (CsManager.GetInstance().user.stage >= 1300)
         {
-            return rp = 13;
+            return 13;
         }
         else if (CsManager.GetInstance().user.stage >= 1200)
         {
-            return rp = 12;
+            return 12;
         }
         else if (CsManager.GetInstance().user.stage >= 1100)
         {
-            return rp = 11;
+            return 11;
         }
         else if (CsManager.GetInstance().user.stage >= 1000)
         {
-            return rp = 10;
+            return 10;
         }
         else if (CsManager.GetInstance().user.stage >= 900)
         {
-            return rp = 9;
+            return 9;
         }
         else if (CsManager.GetInstance().user.stage >= 800)
         {
-            return rp = 8;
+            return 8;
         }
         else if (CsManager.GetInstance().user.stage >= 700)
         {
-            return rp = 7;
+            return 7;
         }
         else if (CsManager.GetInstance().user.stage >= 600)
         {
-            return rp = 6;
+            return 6;
         }
         else if (CsManager.GetInstance().user.stage >= 500)
         {
-            return rp = 5;
+            return 5;
         }
         else if (CsManager.GetInstance().user.stage >= 400)
         {
-            return rp = 4;
+            return 4;
         }
         else if (CsManager.GetInstance().user.stage >= 300)
         {
-            return rp = 3;
+            return 3;
         }
         else if (CsManager.GetInstance().user.stage >= 200)
         {
-            return rp = 2;
+            return 2;
         }
         else if (CsManager.GetInstance().user.stage >= 100)
         {
-            return rp = 1;
+            return 1;
         }
-        return rp = 0;
+        return 0;
     }
 
     void enemy_hp()
