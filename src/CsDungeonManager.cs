@@ -70,11 +70,11 @@ public class CsDungeonManager : MonoBehaviour
 
     public bool playing;
 
-    bool _pd = false;
-    bool _pc = false;
+    bool _pet_damage = false;
+    bool _pet_crit = false;
 
-    float _pd_time = 10f;
-    float _pc_time = 10f;
+    float _pet_damage_time = 10f;
+    float _pet_crit_time = 10f;
 
     int count_enemy;
 
@@ -246,7 +246,7 @@ public class CsDungeonManager : MonoBehaviour
             }
         }
 
-        if (_pc == true)
+        if (_pet_crit == true)
         {
             patBuff[0].SetActive(true);
         }
@@ -255,7 +255,7 @@ public class CsDungeonManager : MonoBehaviour
             patBuff[0].SetActive(false);
         }
 
-        if (_pd == true)
+        if (_pet_damage == true)
         {
             patBuff[1].SetActive(true);
         }
@@ -356,12 +356,12 @@ public class CsDungeonManager : MonoBehaviour
             double Critical_damage = 0;
             double buff_damage = damage * (BuffDamage * 0.01);
 
-            if (_pd == true)
+            if (_pet_damage == true)
             {
                 damage = damage + (long)buff_damage;
             }
 
-            if (_pc == false)
+            if (_pet_crit == false)
             {
                 Critical_damage = ((damage + charactor_damage) * (crit_chance * 0.01));
                 Critical_Per = (int)crit_per;
@@ -458,7 +458,7 @@ public class CsDungeonManager : MonoBehaviour
         float hp = (float)playing_enemy.hp / (float)playing_enemy.hpmax;
         enemy_slider.value = hp;
 
-        enemy_text.text = monstar_unit_change(playing_enemy.hp);
+        enemy_text.text = monster_unit_change(playing_enemy.hp);
     }
 
     IEnumerator damage_hud_start(int c,long hud_damage)
@@ -466,7 +466,7 @@ public class CsDungeonManager : MonoBehaviour
         Text txt = hud_pool[0];
         txt.gameObject.SetActive(true);
         hud_pool.Remove(txt);
-        txt.text = monstar_unit_change(hud_damage);
+        txt.text = monster_unit_change(hud_damage);
         if (c == 0)
         {
             txt.fontSize = 42;
@@ -489,7 +489,7 @@ public class CsDungeonManager : MonoBehaviour
         Text txt = pat1_hud_pool[0];
         txt.gameObject.SetActive(true);
         pat1_hud_pool.Remove(txt);
-        txt.text = monstar_unit_change(hud_damage);
+        txt.text = monster_unit_change(hud_damage);
         DG.Tweening.Tween textTween = txt.transform.DOLocalMoveY(40f, 1f);
         yield return textTween.WaitForCompletion();
         txt.gameObject.SetActive(false);
@@ -502,7 +502,7 @@ public class CsDungeonManager : MonoBehaviour
         Text txt = pat2_hud_pool[0];
         txt.gameObject.SetActive(true);
         pat2_hud_pool.Remove(txt);
-        txt.text = monstar_unit_change(hud_damage);
+        txt.text = monster_unit_change(hud_damage);
         DG.Tweening.Tween textTween = txt.transform.DOLocalMoveY(40f, 1f);
         yield return textTween.WaitForCompletion();
         txt.gameObject.SetActive(false);
@@ -602,12 +602,12 @@ public class CsDungeonManager : MonoBehaviour
                 StartCoroutine("return_hud_start", point);
                 break;
             case 4:
-                _pc = true;
-                _pc_time = 10;
+                _pet_crit = true;
+                _pet_crit_time = 10;
                 break;
             case 5:
-                _pd = true;
-                _pd_time = 10;
+                _pet_damage = true;
+                _pet_damage_time = 10;
                 break;
         }
     }
@@ -794,26 +794,26 @@ public class CsDungeonManager : MonoBehaviour
             }
         }
 
-        if (_pd == true)
+        if (_pet_damage == true)
         {
-            if (_pd_time > 0)
+            if (_pet_damage_time > 0)
             {
-                _pd_time -= 0.02f;
+                _pet_damage_time -= 0.02f;
             }
             else
             {
-                _pd = false;
+                _pet_damage = false;
             }
         }
-        if (_pc == true)
+        if (_pet_crit == true)
         {
-            if (_pc_time > 0)
+            if (_pet_crit_time > 0)
             {
-                _pc_time -= 0.02f;
+                _pet_crit_time -= 0.02f;
             }
             else
             {
-                _pc = false;
+                _pet_crit = false;
             }
         }
     }
@@ -912,7 +912,7 @@ public class CsDungeonManager : MonoBehaviour
         yield return async;
     }
 
-    public string monstar_unit_change(long unit)
+    public string monster_unit_change(long unit)
     {
         if (unit >= 1000000000000000)
         {

@@ -77,10 +77,10 @@ public class CsGameManager : MonoBehaviour {
     private ulong Boss_Gold;
 
     //펫 버프
-    private Boolean _pd;
-    private Boolean _pc;
-    private float _pd_time = 10;
-    private float _pc_time = 10;
+    private Boolean _pet_damage;
+    private Boolean _pet_crit;
+    private float _pet_damage_time = 10;
+    private float _pet_crit_time = 10;
 
     //알림창
     public GameObject open_notice;
@@ -189,8 +189,8 @@ public class CsGameManager : MonoBehaviour {
     public GameObject dungeon_po;
     public GameObject dungeon_im;
 
-    private int _item_idex;
-    private int tmep_weapon_level;
+    private int _item_index;
+    private int temp_weapon_level;
     private int _avatar_index;
     private int dungeon_count;
 
@@ -558,7 +558,7 @@ public class CsGameManager : MonoBehaviour {
 
 
         //펫 버프
-        if(_pc == true)
+        if(_pet_crit == true)
         {
             patBuff[0].SetActive(true);
         }
@@ -568,7 +568,7 @@ public class CsGameManager : MonoBehaviour {
         }
 
         
-        if (_pd == true)
+        if (_pet_damage == true)
         {
             patBuff[1].SetActive(true);
         }
@@ -615,13 +615,13 @@ public class CsGameManager : MonoBehaviour {
             double sum_coll = player_damage * (pd_pat * 0.01);
 
 
-            if (_pd == true)
+            if (_pet_damage == true)
             {
                 player_damage = player_damage + (long)sum_coll;
             }
                         
 
-            if (_pc == true)
+            if (_pet_crit == true)
             {
                 sum_cridamage = (player_damage + sum_item) * ((pc_item * 0.01) + (pd_patlv * 0.01));
                 pd_per        = (int)pd_item + (int)tpd;
@@ -703,7 +703,7 @@ public class CsGameManager : MonoBehaviour {
         monster_text.text = enemy_play.Count.ToString() + "/20";
         CsManager.GetInstance().user.mon_count = 20 - enemy_play.Count;
         CsManager.GetInstance().user.total_monster++;
-        CsManager.GetInstance().total_monstar_leaderboard_3();
+        CsManager.GetInstance().total_monster_leaderboard_3();
 
         enemy_pool.Add(die_enemy);
         die_enemy.transform.localPosition = new Vector3(die_enemy.transform.localPosition.x, 100, 0);
@@ -717,13 +717,13 @@ public class CsGameManager : MonoBehaviour {
         if (die_enemy.type == 0)
         {
             StartCoroutine("_Walk");
-            double sum_goldmosnter = Monster_Gold * ((a_item * 0.01)+(accessory*0.01));
+            double sum_goldmonster = Monster_Gold * ((a_item * 0.01)+(accessory*0.01));
 
             if (CsManager.GetInstance().user.ads_gold_time > 0.0f) {
-                tempGold = (Monster_Gold + (ulong)sum_goldmosnter) * 3;
+                tempGold = (Monster_Gold + (ulong)sum_goldmonster) * 3;
             }
             else {
-                tempGold = Monster_Gold + (ulong)sum_goldmosnter;
+                tempGold = Monster_Gold + (ulong)sum_goldmonster;
             }
             
         }
@@ -732,14 +732,14 @@ public class CsGameManager : MonoBehaviour {
             //병기전
             StartCoroutine("stage_end");
 
-            double sum_goldmosnter2 = Boss_Gold * ((a_item * 0.01) + (accessory * 0.01));
+            double sum_goldmonster2 = Boss_Gold * ((a_item * 0.01) + (accessory * 0.01));
 
             if (CsManager.GetInstance().user.ads_gold_time > 0.0f)
             {
-                tempGold = (Boss_Gold + (ulong)sum_goldmosnter2) * 3;
+                tempGold = (Boss_Gold + (ulong)sum_goldmonster2) * 3;
             }
             else {
-                tempGold = Boss_Gold + (ulong)sum_goldmosnter2;
+                tempGold = Boss_Gold + (ulong)sum_goldmonster2;
             }
            
         }
@@ -841,7 +841,7 @@ public class CsGameManager : MonoBehaviour {
         txt.gameObject.SetActive(true);
         hud_pool.Remove(txt);
 
-        txt.text = monstar_unit_change(hud_damage);
+        txt.text = monster_unit_change(hud_damage);
 
         if (c == 0)
         {
@@ -874,7 +874,7 @@ public class CsGameManager : MonoBehaviour {
         pat1_hud_play.Add(txt);
 
  
-        txt.text = monstar_unit_change(hud_damage);
+        txt.text = monster_unit_change(hud_damage);
 
       
             
@@ -897,7 +897,7 @@ public class CsGameManager : MonoBehaviour {
         txt.gameObject.SetActive(true);
         pat2_hud_pool.Remove(txt);
 
-        txt.text = monstar_unit_change(hud_damage);
+        txt.text = monster_unit_change(hud_damage);
 
 
 
@@ -1215,7 +1215,7 @@ public class CsGameManager : MonoBehaviour {
         }
     }
 
-    public string monstar_unit_change(long unit)
+    public string monster_unit_change(long unit)
     {
         if (unit >= 1000000000000000)
         {
@@ -1332,7 +1332,7 @@ public class CsGameManager : MonoBehaviour {
     {
         float per = (float)playing_enemy.hp / (float)playing_enemy.hpmax;
         enemy_slider.value = per;
-        enemy_text.text = monstar_unit_change(playing_enemy.hp);
+        enemy_text.text = monster_unit_change(playing_enemy.hp);
     }
 
     public void Pat_attack(int p)
@@ -1405,13 +1405,13 @@ public class CsGameManager : MonoBehaviour {
                 break;
             case 4:
                 //유니콘
-                _pc = true;
-                _pc_time = 10;
+                _pet_crit = true;
+                _pet_crit_time = 10;
                 break;
             case 5:
                 //벌
-                _pd = true;
-                _pd_time = 10;
+                _pet_damage = true;
+                _pet_damage_time = 10;
                 break;
         }
     }
@@ -1607,26 +1607,26 @@ public class CsGameManager : MonoBehaviour {
         }
         
 
-        if(_pd == true) {
-            if (_pd_time > 0)
+        if(_pet_damage == true) {
+            if (_pet_damage_time > 0)
             {
-                _pd_time -= 0.02f;
+                _pet_damage_time -= 0.02f;
             }
             else
             {
-                _pd = false;
+                _pet_damage = false;
             }
         }
 
-        if (_pc == true)
+        if (_pet_crit == true)
         {
-            if (_pc_time > 0)
+            if (_pet_crit_time > 0)
             {
-                _pc_time -= 0.02f;
+                _pet_crit_time -= 0.02f;
             }
             else
             {
-                _pc = false;
+                _pet_crit = false;
             }
         }
     }
@@ -2057,7 +2057,7 @@ public class CsGameManager : MonoBehaviour {
         double sum = damage * (pd_pat * 0.01);
         long pat_damage = (long)sum;
 
-        if (_pd == false)
+        if (_pet_damage == false)
         {
             damage = damage + (long)sum_item;
         }
@@ -2103,17 +2103,17 @@ public class CsGameManager : MonoBehaviour {
         float accessory = CsManager.GetInstance().accessory_List.accessory[accessory_Price_index].Accessory1_Time;
         Info_text[13].text = "골드 획득 증가량 " + (CsManager.GetInstance().avatar_option + accessory).ToString() + "%";
 
-        Info_text[10].text = "최고 층수 " + monstar_unit_change(CsManager.GetInstance().user.high_level);
-        Info_text[11].text = "총 몬스터 처치 수 " + monstar_unit_change(CsManager.GetInstance().user.total_monster);
-        Info_text[12].text = "지하던전 최고 몬스터 처치 수 " + monstar_unit_change(CsManager.GetInstance().user.dungeon_monster);
+        Info_text[10].text = "최고 층수 " + monster_unit_change(CsManager.GetInstance().user.high_level);
+        Info_text[11].text = "총 몬스터 처치 수 " + monster_unit_change(CsManager.GetInstance().user.total_monster);
+        Info_text[12].text = "지하던전 최고 몬스터 처치 수 " + monster_unit_change(CsManager.GetInstance().user.dungeon_monster);
     }
 
     public void itme_buy(int b)
     {
         CsManager.GetInstance().sf_panelopen();
 
-        _item_idex = b;
-        switch (_item_idex)
+        _item_index = b;
+        switch (_item_index)
         {
             case 1:
                 item_name_text.text = "공격력 강화!!";
@@ -2169,7 +2169,7 @@ public class CsGameManager : MonoBehaviour {
     {
         CsManager.GetInstance().sf_btn();
         int tempIndex = 0;
-        switch (_item_idex)
+        switch (_item_index)
         {
             case 1:
                 if (CsManager.GetInstance().user.gem >= 5)
@@ -2372,7 +2372,7 @@ public class CsGameManager : MonoBehaviour {
                 }
                 break;
         }
-        _item_idex = 0;
+        _item_index = 0;
         notice_touch.SetActive(false);
         item_notice.SetActive(false);
     }
@@ -2570,7 +2570,7 @@ public class CsGameManager : MonoBehaviour {
 
     public void no_item() {
         CsManager.GetInstance().sf_panelopen();
-        _item_idex = 0;
+        _item_index = 0;
         notice_touch.SetActive(false);
         item_notice.SetActive(false);
         open_notice = null;

@@ -308,7 +308,7 @@ public class CsManager : MonoBehaviour
         Social.ReportScore(user.high_level, GPGSIds.leaderboard_2, (bool success) => { });
     }
 
-    public void total_monstar_leaderboard_3()
+    public void total_monster_leaderboard_3()
     {
         Social.ReportScore(user.total_monster, GPGSIds.leaderboard_3, (bool success) => { });
     }

@@ -18,14 +18,14 @@ public class CsPlayer : MonoBehaviour
     /// <summary>
     /// Copy of user.avatar_index taken at the last dress-up.
     /// </summary>
-    int lv;
+    int avatar_index;
 	// Use this for initialization
 	void Start () {
         character.Info.order = 1;
-        lv = CsManager.GetInstance().user.avatar_index;
+        avatar_index = CsManager.GetInstance().user.avatar_index;
         // Avatar index 0 is the default human male in mithril armor. Any index n above 0 maps to
         // avatar unit n-1 with no armor, so avatar_index 3 selects unit_index 2.
-        if(lv==0)
+        if(avatar_index==0)
         {
             character.Info.unit_part = "human-male";
             character.Info.unit_index = 0;
@@ -72,8 +72,8 @@ public class CsPlayer : MonoBehaviour
 	public void Change()
     {
         character.Info.order = 1;
-        lv = CsManager.GetInstance().user.avatar_index;
-        if (lv == 0)
+        avatar_index = CsManager.GetInstance().user.avatar_index;
+        if (avatar_index == 0)
         {
             character.Info.unit_part = "human-male";
             character.Info.unit_index = 0;
