@@ -346,13 +346,13 @@ public class CsDungeonManager : MonoBehaviour
             float crit_damage =CsManager.GetInstance().user.sub_option[1];
             float crit_chance = CsManager.GetInstance().user.sub_option[2];
             float crit_per = CsManager.GetInstance().user.sub_option[3];
-            float charactor = CsManager.GetInstance().avatar_option;
+            float character = CsManager.GetInstance().avatar_option;
             float BuffDamage = CsManager.GetInstance().user.pat_list[5].Ability;
             float CritChance = CsManager.GetInstance().user.pat_list[4].Ability;
-            float CritAblity2 = CsManager.GetInstance().pat_list.pat[CsManager.GetInstance().user.pat_list[4].Level].Pat5_Ability2;
+            float CritAbility2 = CsManager.GetInstance().pat_list.pat[CsManager.GetInstance().user.pat_list[4].Level].Pat5_Ability2;
 
             int Critical_Per;
-            double charactor_damage = damage * (crit_damage * 0.01 + charactor * 0.01);
+            double character_damage = damage * (crit_damage * 0.01 + character * 0.01);
             double Critical_damage = 0;
             double buff_damage = damage * (BuffDamage * 0.01);
 
@@ -363,13 +363,13 @@ public class CsDungeonManager : MonoBehaviour
 
             if (_pet_crit == false)
             {
-                Critical_damage = ((damage + charactor_damage) * (crit_chance * 0.01));
+                Critical_damage = ((damage + character_damage) * (crit_chance * 0.01));
                 Critical_Per = (int)crit_per;
             }
             else
             {
-                Critical_damage = ((damage + charactor_damage) * (crit_chance * 0.01 + CritChance * 0.01));
-                Critical_Per = (int)crit_per + (int)CritAblity2;
+                Critical_damage = ((damage + character_damage) * (crit_chance * 0.01 + CritChance * 0.01));
+                Critical_Per = (int)crit_per + (int)CritAbility2;
             }
 
             int chance = UnityEngine.Random.Range(1, 101); 
@@ -379,11 +379,11 @@ public class CsDungeonManager : MonoBehaviour
             {
                 if (CsManager.GetInstance().user.ads_damage_time > 0)
                 {
-                    damage = (damage + (long)charactor_damage) * 5;
+                    damage = (damage + (long)character_damage) * 5;
                 }
                 else
                 {
-                    damage =  damage + (long)charactor_damage;
+                    damage =  damage + (long)character_damage;
                 }
                 damageType = 0;
             }
@@ -391,11 +391,11 @@ public class CsDungeonManager : MonoBehaviour
             {
                 if (CsManager.GetInstance().user.ads_damage_time > 0)
                 {
-                    damage = (damage + (long)charactor_damage + (long)Critical_damage) * 5;
+                    damage = (damage + (long)character_damage + (long)Critical_damage) * 5;
                 }
                 else
                 {
-                    damage = damage + (long)charactor_damage + (long)Critical_damage;
+                    damage = damage + (long)character_damage + (long)Critical_damage;
                 }
                 damageType = 1;
             }

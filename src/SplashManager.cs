@@ -86,8 +86,7 @@ public class SplashManager : MonoBehaviour {
 		}
 	}
 	IEnumerator notice_down(string url){
-		string urlJson = url;
-		WWW www = new WWW (urlJson);
+		WWW www = new WWW (url);
 		float wwwTime = 0.0f;
 		while (!www.isDone) {
 			if (wwwTime < 10.0f) {
